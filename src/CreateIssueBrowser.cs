@@ -63,6 +63,17 @@ namespace outlook2jira
             // form.
             this.webBrowser1.WebBrowserShortcutsEnabled = false;
             this.webBrowser1.ScriptErrorsSuppressed = true;
+            // Setting ScriptErrorsSuppressed has made the control's ActiveX object, whose
+            // NewWindow2 event lets pages open their windows in a Popup.
+            try
+            {
+                newWindowBrowser = (SHDocVw.WebBrowser)webBrowser1.ActiveXInstance;
+                newWindowBrowser.NewWindow2 += new DWebBrowserEvents2_NewWindow2EventHandler(Web_V1_NewWindow2);
+            }
+            catch (NotSupportedException)
+            {
+                // Mono's WebBrowser has no ActiveX object.
+            }
             OpenCreateIssueDialog();
         }
 
@@ -107,7 +118,7 @@ namespace outlook2jira
                 new WebBrowserDocumentCompletedEventHandler(this.LoginToJiraCloud);
 
             // The username is escaped so characters like "+" in an email survive the query string.
-            this.webBrowser1.Navigate("https://id.atlassian.com/login?email=" + Uri.EscapeUriString(jiraUsername));
+            this.webBrowser1.Navigate("https://id.atlassian.com/login?email=" + Uri.EscapeDataString(jiraUsername));
         }
 
         private void LoginToJiraCloud(Object sender, WebBrowserDocumentCompletedEventArgs e)
@@ -167,9 +178,8 @@ namespace outlook2jira
         {
             dispatcherTimer.Stop();
             dispatcherTimer.Tick -= new EventHandler(DispatcherTimerCheckForCloudLoginFailure);
-            // The current URL is lowercased, but jiraUrl is compared as stored. If the stored URL
-            // has any upper-case letters, this check always reports a failure.
-            if (!webBrowser1.Url.ToString().ToLower().StartsWith(jiraUrl))
+            // Both URLs are lowercased, so a stored URL with capitals still matches.
+            if (!webBrowser1.Url.ToString().ToLower().StartsWith(jiraUrl.ToLower()))
             {
                 if (logging)
                 {
@@ -613,6 +623,7 @@ namespace outlook2jira
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.webBrowser1);
             this.Name = "CreateIssueBrowser";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CreateIssueBrowser_FormClosed);
             this.ResumeLayout(false);
         }
     }

@@ -226,7 +226,10 @@ namespace outlook2jira
                 }
             }
             // release the used mailitem
-            Marshal.ReleaseComObject(mailItem);
+            if (Marshal.IsComObject(mailItem))
+            {
+                Marshal.ReleaseComObject(mailItem);
+            }
 
             // The mail item is released before Close, so no handler may use mailItem after this
             // point.
