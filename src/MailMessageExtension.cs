@@ -36,7 +36,6 @@ namespace outlook2jira
                 }
 
                 // Send Message to temp-Path
-                client.UseDefaultCredentials = true;
                 // With a pickup directory, Send only writes the message as a file there and opens
                 // no network connection.
                 client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
