@@ -254,23 +254,27 @@ namespace Jira
                 Send(context, 404, Errors("Issue Does Not Exist"));
                 return;
             }
-            string boundary = Multipart.Boundary(context.Request.ContentType);
-            if (boundary == null)
+            // MimeKit reads the multipart/form-data body, its boundary taken from Content-Type.
+            var body = MimeKit.MimeEntity.Load(MimeKit.ContentType.Parse(context.Request.ContentType), context.Request.InputStream) as MimeKit.Multipart;
+            if (body == null)
             {
-                Send(context, 400, Errors("Expected multipart/form-data with a boundary."));
+                Send(context, 400, Errors("Expected multipart/form-data."));
                 return;
             }
-            var body = new MemoryStream();
-            context.Request.InputStream.CopyTo(body);
             var folder = Path.Combine(AttachmentFolder, issueKey);
             Directory.CreateDirectory(folder);
             var result = new JArray();
-            foreach (var file in Multipart.Files(body.ToArray(), boundary, "file"))
+            foreach (var part in body.OfType<MimeKit.MimePart>().Where(p => p.ContentDisposition?.Parameters["name"] == "file" && p.FileName != null))
             {
-                string fileName = Path.GetFileName(file.Key);
-                File.WriteAllBytes(Path.Combine(folder, fileName), file.Value);
-                Console.WriteLine("Attached to " + issueKey + ": " + fileName + " (" + file.Value.Length + " bytes)");
-                result.Add(new JObject(new JProperty("filename", fileName), new JProperty("size", file.Value.Length)));
+                string fileName = Path.GetFileName(part.FileName);
+                string file = Path.Combine(folder, fileName);
+                using (var stream = File.Create(file))
+                {
+                    part.Content.DecodeTo(stream);
+                }
+                long size = new FileInfo(file).Length;
+                Console.WriteLine("Attached to " + issueKey + ": " + fileName + " (" + size + " bytes)");
+                result.Add(new JObject(new JProperty("filename", fileName), new JProperty("size", size)));
             }
             Send(context, 200, result);
         }
