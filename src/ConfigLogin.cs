@@ -2,6 +2,7 @@ using outlook2jira.RemoteClient;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using NLog;
 using System.Resources;
@@ -18,6 +19,8 @@ namespace outlook2jira {
         private O2JUtils utils = new O2JUtils();
 
         private bool debug;
+
+        private const string SAMPLE_JIRA_URL = "https://jira.server.com:8080";
 
 
         public ConfigLogin() {
@@ -47,10 +50,10 @@ namespace outlook2jira {
             checkBoxJiraCloud.Checked = userProperties.isJiraCloud();
 
             // Gray text marks the sample URL as a placeholder; textBoxJiraUrl_Click clears it on
-            // the first click or edit while the color is still gray.
+            // the first click, textBoxJiraUrl_TextChanged removes it on the first edit.
             if (string.IsNullOrEmpty(textBoxJiraUrl.Text)) {
                 textBoxJiraUrl.ForeColor = Color.Gray;
-                textBoxJiraUrl.Text = "https://jira.server.com:8080";
+                textBoxJiraUrl.Text = SAMPLE_JIRA_URL;
             }
 
             // Setting Checked to true above raises CheckedChanged, which enables the token box;
@@ -176,9 +179,18 @@ namespace outlook2jira {
         }
 
         private void textBoxJiraUrl_TextChanged(object sender, System.EventArgs e) {
-            // When the gray placeholder is present, the first keystroke clears the whole box,
-            // including that keystroke.
-            textBoxJiraUrl_Click(sender, e);
+            // While the gray sample URL is shown, the first change removes it and keeps, in black,
+            // what was typed or pasted in its place; Backspace or Delete on it empties the box.
+            if (textBoxJiraUrl.ForeColor == Color.Gray) {
+                string text = textBoxJiraUrl.Text;
+                textBoxJiraUrl.ForeColor = Color.Black;
+                if (text.Contains(SAMPLE_JIRA_URL)) {
+                    textBoxJiraUrl.Text = text.Remove(text.IndexOf(SAMPLE_JIRA_URL), SAMPLE_JIRA_URL.Length);
+                    textBoxJiraUrl.Select(textBoxJiraUrl.TextLength, 0);
+                } else if (Enumerable.Range(0, SAMPLE_JIRA_URL.Length).Any(i => SAMPLE_JIRA_URL.Remove(i, 1) == text)) {
+                    textBoxJiraUrl.Clear();
+                }
+            }
             inputControls_TextChanged(sender, e);
         }
 

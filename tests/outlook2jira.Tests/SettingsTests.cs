@@ -34,9 +34,12 @@ namespace outlook2jira.Tests
             using (ConfigLogin configLogin = new ConfigLogin())
             {
                 configLogin.Show();
-                // The first keystroke only clears the gray sample URL.
-                TestEnvironment.Control<TextBox>(configLogin, "textBoxJiraUrl").Text = "h";
-                TestEnvironment.Control<TextBox>(configLogin, "textBoxJiraUrl").Text = "https://jira.example.com/";
+                // A keystroke at the caret into the gray sample URL leaves only that character, in black.
+                TextBox textBoxJiraUrl = TestEnvironment.Control<TextBox>(configLogin, "textBoxJiraUrl");
+                textBoxJiraUrl.Text = textBoxJiraUrl.Text.Insert(textBoxJiraUrl.SelectionStart, "h");
+                Assert.Equal("h", textBoxJiraUrl.Text);
+                Assert.Equal(System.Drawing.Color.Black, textBoxJiraUrl.ForeColor);
+                textBoxJiraUrl.Text = "https://jira.example.com/";
                 TestEnvironment.Control<TextBox>(configLogin, "textBoxUsername").Text = "jane@example.com";
                 TestEnvironment.Control<TextBox>(configLogin, "textBoxPassword").Text = "secret";
                 TestEnvironment.Control<CheckBox>(configLogin, "checkBoxJiraCloud").Checked = true;
