@@ -384,7 +384,11 @@ namespace outlook2jira
         }
         private void CopyAction(System.Object sender, System.EventArgs e)
         {
-            Clipboard.SetText(textBoxDescription.SelectedText);
+            // Clipboard.SetText refuses an empty string, so nothing is copied without a selection.
+            if (textBoxDescription.SelectionLength > 0)
+            {
+                Clipboard.SetText(textBoxDescription.SelectedText);
+            }
         }
         private void PasteAction(System.Object sender, System.EventArgs e)
         {

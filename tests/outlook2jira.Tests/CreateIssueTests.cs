@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
 using Newtonsoft.Json.Linq;
@@ -45,6 +46,14 @@ namespace outlook2jira.Tests
                 Assert.Equal("10000", TestEnvironment.Control<ComboBox>(dialog, "comboBoxSelectProject").SelectedValue);
                 Assert.Equal(new[] { "image001" + suffix + ".png" }, attachments.CheckedItems.Cast<string>());
                 attachments.SetItemChecked(1, true);
+                // Copy in the description's context menu copies the selection, and nothing without one.
+                RichTextBox textBoxDescription = TestEnvironment.Control<RichTextBox>(dialog, "textBoxDescription");
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textBoxDescription, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0) });
+                textBoxDescription.Select(0, 4);
+                textBoxDescription.ContextMenu.MenuItems[1].PerformClick();
+                textBoxDescription.Select(0, 0);
+                textBoxDescription.ContextMenu.MenuItems[1].PerformClick();
+                Assert.Equal("From", Clipboard.GetText());
                 TestEnvironment.Control<Button>(dialog, "buttonCreateIssue").PerformClick();
 
                 JObject fields = environment.Jira.Issues["SUP-1"];
