@@ -330,8 +330,8 @@ namespace outlook2jira
 
         void displaySuccessfullyCreatedMessage(String issueKey)
         {
-            // The confirmation is shown only while the isDisplayConfirmation setting is false.
-            if (!userProperties.isDisplayConfirmation())
+            // The confirmation is shown only while the isDisplayConfirmation setting is true.
+            if (userProperties.isDisplayConfirmation())
             {
                 O2JMessageBox confirmation = new O2JMessageBox(resMan.GetString("issueSuccessfullyCreated"), resMan.GetString("issueCreated"), userProperties.getJiraUrl() + "/browse/" + issueKey);
                 confirmation.TopMost = true;
