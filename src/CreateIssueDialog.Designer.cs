@@ -226,6 +226,7 @@ namespace outlook2jira
             this.Controls.Add(this.labelSelectProject);
             this.Name = "CreateIssueDialog";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CreateIssueDialog_FormClosed);
             this.toolTip1.SetToolTip(this, resources.GetString("$this.ToolTip"));
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -34,8 +34,9 @@ namespace outlook2jira
         O2JUtils utils = new O2JUtils();
 
         /// <summary>
-        /// The mail item is held for the dialog's lifetime and released only at the end of
-        /// buttonCreateIssue_Click; closing via Cancel skips that release.
+        /// The mail item is held for the dialog's lifetime and released at the end of
+        /// buttonCreateIssue_Click, or in CreateIssueDialog_FormClosed when the dialog is closed
+        /// without creating an issue.
         /// </summary>
         internal CreateIssueDialog(MailItem mail)
         {
@@ -230,10 +231,19 @@ namespace outlook2jira
             {
                 Marshal.ReleaseComObject(mailItem);
             }
+            mailItem = null;
 
             // The mail item is released before Close, so no handler may use mailItem after this
             // point.
             Close();
+        }
+        private void CreateIssueDialog_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // Cancel and the window's close button don't pass buttonCreateIssue_Click.
+            if (mailItem != null && Marshal.IsComObject(mailItem))
+            {
+                Marshal.ReleaseComObject(mailItem);
+            }
         }
         /// <summary>
         /// Prepares all data typed into the form, which is needed or the JIRA Rest Api
