@@ -56,8 +56,8 @@ namespace outlook2jira {
                 textBoxJiraUrl.Text = SAMPLE_JIRA_URL;
             }
 
-            // Setting Checked to true above raises CheckedChanged, which enables the token box;
-            // only the unchecked case needs handling here.
+            // Setting Checked to true above raises CheckedChanged, which enables the token box and
+            // its label; only the unchecked case needs handling here.
             if (!checkBoxJiraCloud.Checked) {
                 labelApiToken.Enabled = false;
                 textBoxApiToken.Enabled = false;
@@ -135,8 +135,8 @@ namespace outlook2jira {
 
 
         private void buttonSave_Click(object sender, EventArgs e) {
-            // Cope with an extra / at the end of the URL
-            string newURL = textBoxJiraUrl.Text;
+            // The gray sample URL is not saved. Cope with an extra / at the end of the URL
+            string newURL = textBoxJiraUrl.ForeColor == Color.Gray ? "" : textBoxJiraUrl.Text;
             if (newURL != "") {
                 if (newURL.EndsWith("/")) {
                     newURL = newURL.Remove(newURL.Length - 1, 1);
@@ -197,10 +197,12 @@ namespace outlook2jira {
         private void checkBoxJiraCloud_CheckedChanged(object sender, EventArgs e) {
             if (checkBoxJiraCloud.Checked) {
                 textBoxApiToken.Enabled = true;
+                labelApiToken.Enabled = true;
                 labelUsername.Text = resMan.GetString("emailAddress");
                 labelUsername.Font = new Font(DefaultFont, FontStyle.Bold);
             } else {
                 textBoxApiToken.Enabled = false;
+                labelApiToken.Enabled = false;
                 labelUsername.Text = resMan.GetString("username");
                 labelUsername.Font = new Font(DefaultFont, FontStyle.Regular);
             }
