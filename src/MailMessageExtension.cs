@@ -41,18 +41,23 @@ namespace outlook2jira
                 client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
                 client.PickupDirectoryLocation = tempMsgPath;
 
-                client.Send(msg); 
-
-                //read msg as a stream and return it
-                using (FileStream fileStream = new FileStream(Directory.GetFiles(tempMsgPath).Single(), FileMode.Open))
+                try
                 {
-                    // The copy leaves the target stream's position at its end, so callers must
-                    // rewind it before reading.
-                    fileStream.CopyTo(str);
-                }
+                    client.Send(msg); 
 
-                //cleanup
-                Directory.Delete(tempMsgPath, true);
+                    //read msg as a stream and return it
+                    using (FileStream fileStream = new FileStream(Directory.GetFiles(tempMsgPath).Single(), FileMode.Open))
+                    {
+                        // The copy leaves the target stream's position at its end, so callers must
+                        // rewind it before reading.
+                        fileStream.CopyTo(str);
+                    }
+                }
+                finally
+                {
+                    //cleanup, also when Send or the copy fails
+                    Directory.Delete(tempMsgPath, true);
+                }
             }
         }
     }
