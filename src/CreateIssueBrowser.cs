@@ -301,9 +301,15 @@ namespace outlook2jira
             }
             catch
             {
-                // Any exception while setting the summary triggers the single reload. Custom
-                // fields and the assignee are still attempted afterwards on the current page.
+                // Any exception while setting the summary triggers the single reload, which fills
+                // the form anew. Only when the reload was used up already are custom fields and
+                // the assignee still attempted on the current page.
+                bool reloading = !this.reloadedCreateIssueDialog;
                 ReloadCreateIssueDialogOnce("SetSummaryAndCustomfields");
+                if (reloading)
+                {
+                    return;
+                }
             }
 
             foreach (RemoteClient.CustomField customField in fields.CustomField)
@@ -554,6 +560,11 @@ namespace outlook2jira
 
         private void CleanupAndClose()
         {
+            // A pending step of the cloud sign-in would tick on the closed browser.
+            if (dispatcherTimer != null)
+            {
+                dispatcherTimer.Stop();
+            }
             this.webBrowser1.Stop();
             this.Hide();
             this.Close();
