@@ -190,38 +190,51 @@ namespace outlook2jira
         {
             string attachmentFolder = Path.Combine(GetTempFolder(), Guid.NewGuid().ToString());
             string emlFile = Path.Combine(GetTempFolder(), getFileNameOfMailAttachment(mail));
-            using (System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage())
+            try
             {
-                message.From = new System.Net.Mail.MailAddress(GetSendersMailAddressFromMailitem(mail), mail.SenderName);
-                foreach (Recipient recipient in mail.Recipients)
+                using (System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage())
                 {
-                    if (recipient.Type == (int)OlMailRecipientType.olTo)
+                    message.From = new System.Net.Mail.MailAddress(GetSendersMailAddressFromMailitem(mail), mail.SenderName);
+                    foreach (Recipient recipient in mail.Recipients)
                     {
-                        message.To.Add(new System.Net.Mail.MailAddress(recipient.Address, recipient.Name));
+                        if (recipient.Type == (int)OlMailRecipientType.olTo)
+                        {
+                            message.To.Add(new System.Net.Mail.MailAddress(recipient.Address, recipient.Name));
+                        }
+                        else if (recipient.Type == (int)OlMailRecipientType.olCC)
+                        {
+                            message.CC.Add(new System.Net.Mail.MailAddress(recipient.Address, recipient.Name));
+                        }
                     }
-                    else if (recipient.Type == (int)OlMailRecipientType.olCC)
+                    message.Subject = mail.Subject;
+                    message.Body = mail.Body;
+                    int index = 0;
+                    foreach (Attachment attachment in mail.Attachments)
                     {
-                        message.CC.Add(new System.Net.Mail.MailAddress(recipient.Address, recipient.Name));
+                        // A folder of its own for each, as two attachments may have the same name.
+                        string folder = Directory.CreateDirectory(Path.Combine(attachmentFolder, (index++).ToString())).FullName;
+                        attachment.SaveAsFile(Path.Combine(folder, attachment.FileName));
+                        message.Attachments.Add(new System.Net.Mail.Attachment(Path.Combine(folder, attachment.FileName)));
                     }
-                }
-                message.Subject = mail.Subject;
-                message.Body = mail.Body;
-                int index = 0;
-                foreach (Attachment attachment in mail.Attachments)
-                {
-                    // A folder of its own for each, as two attachments may have the same name.
-                    string folder = Directory.CreateDirectory(Path.Combine(attachmentFolder, (index++).ToString())).FullName;
-                    attachment.SaveAsFile(Path.Combine(folder, attachment.FileName));
-                    message.Attachments.Add(new System.Net.Mail.Attachment(Path.Combine(folder, attachment.FileName)));
-                }
-                using (FileStream stream = File.Create(emlFile))
-                {
-                    message.ToEMLStream(stream);
+                    using (FileStream stream = File.Create(emlFile))
+                    {
+                        message.ToEMLStream(stream);
+                    }
                 }
             }
-            if (Directory.Exists(attachmentFolder))
+            catch (System.Exception e)
             {
-                Directory.Delete(attachmentFolder, true);
+                // E.g. a draft has no sender address, so the mail can't be written.
+                showAttachmentFailed(emlFile, e);
+                File.Delete(emlFile);
+                return;
+            }
+            finally
+            {
+                if (Directory.Exists(attachmentFolder))
+                {
+                    Directory.Delete(attachmentFolder, true);
+                }
             }
             uploadAndDelete(new JiraRestClient(), issueKey, emlFile);
         }
@@ -237,13 +250,18 @@ namespace outlook2jira
             }
             catch (System.Exception e)
             {
-                MessageBox.Show(String.Format(resMan.GetString("attachmentUploadFailed"), Path.GetFileName(file), e.Message),
-                    resMan.GetString("error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                showAttachmentFailed(file, e);
             }
             finally
             {
                 File.Delete(file);
             }
+        }
+
+        private void showAttachmentFailed(string file, System.Exception e)
+        {
+            MessageBox.Show(String.Format(resMan.GetString("attachmentUploadFailed"), Path.GetFileName(file), e.Message),
+                resMan.GetString("error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }
