@@ -128,10 +128,10 @@ namespace outlook2jira
                 // The settings item lives in the default Inbox of the session's primary store,
                 // which ties the settings to that mailbox rather than to the machine.
                 folder = (Folder)outlookApp.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
-                // The 0 selects lookup by subject, so the item is found again on every start by
-                // the fixed STORAGE_IDENTIFIER text. Changing that constant makes existing users
-                // lose their stored settings, because a fresh item with defaults is used instead.
-                storageItem = ((MAPIFolder)folder).GetStorage(STORAGE_IDENTIFIER, 0); //0 = olIdentifyBySubject
+                // The lookup by subject finds the item again on every start by the fixed
+                // STORAGE_IDENTIFIER text. Changing that constant makes existing users lose their
+                // stored settings, because a fresh item with defaults is used instead.
+                storageItem = folder.GetStorage(STORAGE_IDENTIFIER, OlStorageIdentifierType.olIdentifyBySubject);
             }
             catch (System.Exception)
             {

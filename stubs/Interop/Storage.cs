@@ -15,6 +15,11 @@ namespace Microsoft.Office.Interop.Outlook
         olFolderInbox = 6
     }
 
+    public enum OlStorageIdentifierType
+    {
+        olIdentifyBySubject = 0
+    }
+
     public enum OlUserPropertyType
     {
         olText = 1,
@@ -53,7 +58,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public interface MAPIFolder
     {
-        StorageItem GetStorage(string StorageIdentifier, int StorageIdentifierType);
+        StorageItem GetStorage(string StorageIdentifier, OlStorageIdentifierType StorageIdentifierType);
     }
 
     public class Folder : MAPIFolder
@@ -66,11 +71,11 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>
-        /// Only the lookup by subject (0) is served: the item is the file named after the subject.
+        /// Only the lookup by subject is served: the item is the file named after the subject.
         /// </summary>
-        public StorageItem GetStorage(string StorageIdentifier, int StorageIdentifierType)
+        public StorageItem GetStorage(string StorageIdentifier, OlStorageIdentifierType StorageIdentifierType)
         {
-            if (StorageIdentifierType != 0)
+            if (StorageIdentifierType != OlStorageIdentifierType.olIdentifyBySubject)
             {
                 throw new NotSupportedException("Only olIdentifyBySubject is supported.");
             }
