@@ -37,7 +37,7 @@ namespace outlook2jira
         readonly StorageItemHandler userProperties = StorageItemHandler.Instance;
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
-        private void Web_V1_NewWindow2(ref object ppDisp, ref bool Cancel)
+        private void newWindowBrowser_NewWindow2(ref object ppDisp, ref bool Cancel)
         {
             Popup popup = new Popup();
             popup.Show(this);
@@ -68,7 +68,7 @@ namespace outlook2jira
             try
             {
                 newWindowBrowser = (SHDocVw.WebBrowser)webBrowser1.ActiveXInstance;
-                newWindowBrowser.NewWindow2 += new DWebBrowserEvents2_NewWindow2EventHandler(Web_V1_NewWindow2);
+                newWindowBrowser.NewWindow2 += new DWebBrowserEvents2_NewWindow2EventHandler(newWindowBrowser_NewWindow2);
             }
             catch (NotSupportedException)
             {
