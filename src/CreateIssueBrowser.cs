@@ -104,9 +104,7 @@ namespace outlook2jira
                 // Basic auth header: "user:password" encoded as UTF-8 bytes, then Base64. The
                 // trailing newline ends the header line that Navigate sends.
                 string authdata = "Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(this.jiraUsername + ':' + this.jiraPassword)) + Environment.NewLine;
-                object empty = (object)"";
-
-                this.webBrowser1.Navigate(url, empty.ToString(), (byte[])null, authdata);
+                this.webBrowser1.Navigate(url, "", null, authdata);
             }
         }
 
@@ -555,7 +553,7 @@ namespace outlook2jira
         private void NotifyCreateIssueDialogAboutIssueCreation(string issueLink)
         {
             // Notify the parent about issue creation with Jira key
-            ((CreateIssueDialog)(object)this.Owner).IssueHasBeenCreatedByBrowser(issueLink);
+            ((CreateIssueDialog)this.Owner).IssueHasBeenCreatedByBrowser(issueLink);
         }
 
         private void CleanupAndClose()

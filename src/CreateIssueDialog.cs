@@ -405,7 +405,7 @@ namespace outlook2jira
             if (Clipboard.ContainsText())
             {
                 // The pasted text is always appended at the end, regardless of caret or selection.
-                textBoxDescription.Text += Clipboard.GetText(TextDataFormat.Text).ToString();
+                textBoxDescription.Text += Clipboard.GetText(TextDataFormat.Text);
             }
         }
         private void checkBoxSelectAllAttachments_CheckedChanged(object sender, EventArgs e)
